@@ -1,0 +1,97 @@
+using System;
+using System.Data.SqlClient;
+
+namespace edoka_dms
+{
+    public class clsMyKey_Tabelle : clsKey_tabelle
+    {
+        /// <summary>
+        /// Returns the next key for Tablename as text.
+        /// </summary>
+        public string get_dbkey(string Tablename)
+        {
+            string dbkey = "";
+            SqlCommand cmdCommand = new SqlCommand();
+
+            cmdCommand.CommandText = "dbo.[sp_get_dbkey]";
+            cmdCommand.CommandType = System.Data.CommandType.StoredProcedure;
+
+            cmdCommand.Connection = this.m_scoMainConnection;
+            // The connection string is overwritten on every call; setting it only succeeds while
+            // the connection is closed, otherwise the error surfaces as the wrapped exception.
+            cmdCommand.Connection.ConnectionString = connectionstring;
+
+            try
+            {
+                SqlParameter prmTablename = cmdCommand.Parameters.Add(new SqlParameter("@Tablename",
+                    System.Data.SqlDbType.VarChar, 255, System.Data.ParameterDirection.Input, true,
+                    (System.Byte)(0), (System.Byte)(0), "", System.Data.DataRowVersion.Proposed,
+                    (System.Object)(Tablename)));
+
+                SqlParameter prmdbkey = cmdCommand.Parameters.Add(new SqlParameter("@dbkey",
+                    System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Output, true,
+                    (System.Byte)(10), (System.Byte)(0), "",
+                    System.Data.DataRowVersion.Proposed, (System.Object)(dbkey)));
+
+                SqlParameter prmErrorCode = cmdCommand.Parameters.Add(new SqlParameter("@iErrorCode",
+                    System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Output, true,
+                    (System.Byte)(10), (System.Byte)(0), "", System.Data.DataRowVersion.Proposed,
+                    (System.Object)(this.m_iErrorCode)));
+
+                // A locally created connection never takes the provider's pending transaction, so
+                // the key is read outside it.
+                if (m_bMainConnectionIsCreatedLocal)
+                {
+                    //	The connection has to be opened.
+                    this.m_scoMainConnection.Open();
+                }
+                else if (this.m_cpMainConnectionProvider.bIsTransactionPending)
+                {
+                    //	If there is a transaction pending attach the current transaction to
+                    //	the command.
+                    cmdCommand.Transaction = this.m_cpMainConnectionProvider.stCurrentTransaction;
+                }
+
+                try
+                {
+                    // Opening an already open connection throws; the empty catch lets the locally
+                    // opened connection, or one the provider already holds open, pass through.
+                    cmdCommand.Connection.Open();
+                }
+                catch (Exception) { }
+
+                cmdCommand.ExecuteNonQuery();
+                // Parameters[1] is @dbkey by position, so the order of the Add calls must not
+                // change; a null output value here throws and is rewrapped below.
+                dbkey = cmdCommand.Parameters[1].Value.ToString();  
+                // This closes the shared connection even when it belongs to the connection
+                // provider and a transaction is pending.
+                cmdCommand.Connection.Close();
+
+                return dbkey;
+            }
+            catch (Exception clsException)
+            {
+                throw new Exception("clsKey_tabelle::get_dbkey::Error occured." +
+                    clsException.Message, clsException);
+            }
+            finally
+            {
+                if (m_bMainConnectionIsCreatedLocal)
+                {
+                    //	The connection has to be closed.
+                    this.m_scoMainConnection.Close();
+                }
+
+                //	Required for clean up connection.
+                cmdCommand.Dispose();
+            }
+        }
+
+        public string connectionstring = "";
+
+        public clsMyKey_Tabelle()
+        {
+        }
+    }
+}
