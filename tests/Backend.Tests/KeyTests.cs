@@ -1,0 +1,26 @@
+using Database;
+using Helper;
+using Xunit;
+
+// DB keeps its stored-procedure parameters in a static table: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Backend.Tests
+{
+	public class KeyTests
+	{
+		[Fact]
+		public void generate_key_pads_the_key_and_appends_the_modulo10_digit()
+		{
+			string year = DateTime.Now.Year.ToString();
+
+			string key = new DB().generate_key("123");
+
+			Assert.Equal("OFFEDK008" + year + "00000123", key.Substring(0, 21));
+			Assert.Equal(DivFnkt.modulo10(key.Substring(6, 15)).ToString(), key.Substring(21));
+			// By hand for 008202600000123, carry = table[(carry + digit) % 10] with table
+			// 0,9,4,6,8,2,7,1,3,5: 0 0 3 2 4 7 6 7 1 9 5 2 6 3 7, so the digit is (10 - 7) % 10 = 3.
+			Assert.Equal(3, DivFnkt.modulo10("008202600000123"));
+		}
+	}
+}
