@@ -156,7 +156,7 @@ namespace edoka_dms
 
 				m_iRowsAffected = myCommand.ExecuteNonQuery();
 
-				m_iErrorCode = (int)myCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_dokument_Insert' reported the ErrorCode: " + m_iErrorCode));
@@ -261,7 +261,7 @@ namespace edoka_dms
 
 				m_iRowsAffected = myCommand.ExecuteNonQuery();
 
-				m_iErrorCode = (int)myCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_dokument_Update' reported the ErrorCode: " + m_iErrorCode));
@@ -325,7 +325,7 @@ namespace edoka_dms
 				// provider's connection that has not been opened yet.
 				adap.Fill(dt);
 
-				m_iErrorCode = (int)selectCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)selectCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_dokument_SelectOne' reported the ErrorCode: " + m_iErrorCode));

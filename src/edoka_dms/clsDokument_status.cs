@@ -56,11 +56,10 @@ namespace edoka_dms
                 // still returns true unless it sets a nonzero error code.
                 m_iRowsAffected = (SqlInt32)myCommand.ExecuteNonQuery();
 
-                // Output parameters can be read only after ExecuteNonQuery has returned. The (int)
-                // cast throws if the procedure left the new key as DBNull, and that error reaches
-                // the caller wrapped by the catch below.
-                m_iDokument_statusnr = (SqlInt32)(int)myCommand.Parameters["@idokument_statusnr"].Value;
-                m_iErrorCode = (SqlInt32)(int)myCommand.Parameters["@iErrorCode"].Value;
+                // Output parameters can be read only after ExecuteNonQuery has returned. They come
+                // back as SqlInt32, the type of the values the parameters were given.
+                m_iDokument_statusnr = (SqlInt32)myCommand.Parameters["@idokument_statusnr"].Value;
+                m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 // This exception is raised inside the try, so the catch wraps it again. Callers
                 // see the generic message, and the error code sits in the inner exception.
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_Insert' reported the ErrorCode: " + m_iErrorCode);
@@ -125,7 +124,7 @@ namespace edoka_dms
 
                 // An Update that matches no row is not detected here unless the procedure itself
                 // returns a nonzero error code.
-                m_iErrorCode = (SqlInt32)(int)myCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_Update' reported the ErrorCode: " + m_iErrorCode);
                 return true;
             }
@@ -165,7 +164,7 @@ namespace edoka_dms
 
                 m_iRowsAffected = (SqlInt32)myCommand.ExecuteNonQuery();
 
-                m_iErrorCode = (SqlInt32)(int)myCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_Delete' reported the ErrorCode: " + m_iErrorCode);
                 return true;
             }
@@ -208,7 +207,7 @@ namespace edoka_dms
                 // when the reader is closed, so @iErrorCode can be read only after this line.
                 da.Fill(dt_RetVal);
 
-                m_iErrorCode = (SqlInt32)(int)myCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_SelectOne' reported the ErrorCode: " + m_iErrorCode);
                 // When no row matches, the fields keep their previous values and an empty table is
                 // returned. Callers must check Rows.Count, not the object's fields, to find out
@@ -281,7 +280,7 @@ namespace edoka_dms
 
                 // The error code is checked only after Fill has finished, so an exception here
                 // means the returned rows are discarded.
-                m_iErrorCode = (SqlInt32)(int)myCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_SelectAll' reported the ErrorCode: " + m_iErrorCode);
                 return dt_RetVal;
             }

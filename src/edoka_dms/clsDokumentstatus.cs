@@ -94,10 +94,9 @@ namespace edoka_dms
                 // provider must have opened it before this call.
                 m_iRowsAffected = cmmCommand.ExecuteNonQuery();
 
-                // The output value is only available after execution. The cast assumes the
-                // procedure always assigns it; a DBNull here would fail the cast and surface as
-                // the wrapped exception below.
-                m_iErrorCode = (Int32)cmmCommand.Parameters["@iErrorCode"].Value;
+                // The output value is only available after execution. It comes back as SqlInt32,
+                // the type of the value the parameter was given.
+                m_iErrorCode = (System.Data.SqlTypes.SqlInt32)cmmCommand.Parameters["@iErrorCode"].Value;
 
                 // A nonzero code means the procedure rejected the operation even though no
                 // SqlException was raised.
@@ -174,7 +173,7 @@ namespace edoka_dms
                 // The procedure's error code decides success. m_iRowsAffected is stored but never
                 // checked, so an update that matched no row still returns true unless the
                 // procedure sets a code.
-                m_iErrorCode = (Int32)cmmCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (System.Data.SqlTypes.SqlInt32)cmmCommand.Parameters["@iErrorCode"].Value;
 
                 if( m_iErrorCode != 0)
                     throw (new System.Exception("Stored Procedure 'pr_dokumentstatus_Update' reported the ErrorCode: " + m_iErrorCode.ToString()));
@@ -226,7 +225,7 @@ namespace edoka_dms
                 // procedure's error code is checked.
                 m_iRowsAffected = cmmCommand.ExecuteNonQuery();
 
-                m_iErrorCode = (Int32)cmmCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (System.Data.SqlTypes.SqlInt32)cmmCommand.Parameters["@iErrorCode"].Value;
 
                 if( m_iErrorCode != 0)
                     throw (new System.Exception("Stored Procedure 'pr_dokumentstatus_Delete' reported the ErrorCode: " + m_iErrorCode.ToString()));
@@ -285,9 +284,8 @@ namespace edoka_dms
                 // parameters become readable. The error code is therefore read after the fill.
                 sdaAdapter.Fill(dtbData);
 
-                // On an empty result the procedure must still set the error code, or this cast
-                // fails.
-                m_iErrorCode = (Int32)cmmCommand.Parameters["@iErrorCode"].Value;
+                // On an empty result the procedure still sets the error code.
+                m_iErrorCode = (System.Data.SqlTypes.SqlInt32)cmmCommand.Parameters["@iErrorCode"].Value;
 
                 if( m_iErrorCode != 0)
                     throw (new System.Exception("Stored Procedure 'pr_dokumentstatus_SelectOne' reported the ErrorCode: " + m_iErrorCode.ToString()));
@@ -376,7 +374,7 @@ namespace edoka_dms
 
                 // Read after Fill for the same reason as in SelectOne: output values are set only
                 // once the reader has closed.
-                m_iErrorCode = (Int32)cmmCommand.Parameters["@iErrorCode"].Value;
+                m_iErrorCode = (System.Data.SqlTypes.SqlInt32)cmmCommand.Parameters["@iErrorCode"].Value;
 
                 if( m_iErrorCode != 0)
                     throw (new System.Exception("Stored Procedure 'pr_dokumentstatus_SelectAll' reported the ErrorCode: " + m_iErrorCode.ToString()));

@@ -74,7 +74,7 @@ namespace edoka_dms
 				// provider's connection that has not been opened yet.
 				adap.Fill(dt);
 
-				m_iErrorCode = (int)selectCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)selectCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_dokumenttyp_SelectOne' reported the ErrorCode: " + m_iErrorCode));

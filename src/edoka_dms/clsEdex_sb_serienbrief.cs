@@ -219,10 +219,9 @@ namespace edoka_dms
                 if (m_bMainConnectionIsCreatedLocal) m_scoMainConnection.Open();
                 else if (m_cpMainConnectionProvider.bIsTransactionPending) DeleteCMD.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
                 m_iRowsAffected = DeleteCMD.ExecuteNonQuery();
-                // A direct cast is used here, unlike Insert and Update, so the output must arrive
-                // as a boxed int; a DBNull or other type throws InvalidCastException, which the
-                // catch below wraps.
-                m_iErrorCode = (int)(DeleteCMD.Parameters["@iErrorCode"].Value);
+                // A direct cast is used here, unlike Insert and Update: the output comes back as
+                // SqlInt32, the type of the value the parameter was given.
+                m_iErrorCode = (SqlInt32)(DeleteCMD.Parameters["@iErrorCode"].Value);
                 if (m_iErrorCode != 0)
                 {
                     throw new System.Exception("Stored Procedure 'pr_edex_sb_serienbrief_Delete' reported the ErrorCode: " + m_iErrorCode);
@@ -337,7 +336,7 @@ namespace edoka_dms
                 else if (m_cpMainConnectionProvider.bIsTransactionPending) SelectAllCMD.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
                 daAdapter.Fill(dtbData);
                 // Same direct-cast reading of the error code as in Delete.
-                m_iErrorCode = (int)(SelectAllCMD.Parameters["@iErrorCode"].Value);
+                m_iErrorCode = (SqlInt32)(SelectAllCMD.Parameters["@iErrorCode"].Value);
                 if (m_iErrorCode != 0)
                 {
                     throw new System.Exception("Stored Procedure 'pr_edex_sb_serienbrief_SelectAll' reported the ErrorCode: " + m_iErrorCode);

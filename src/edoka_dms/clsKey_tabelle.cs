@@ -87,8 +87,8 @@ namespace edoka_dms
 
 				// Après ExecuteNonQuery pour récupérer le primary key
 				// crée par la SP
-				m_iKeynr = (int)myCommand.Parameters["@ikeynr"].Value;
-				m_iErrorCode = (int)myCommand.Parameters["@iErrorCode"].Value;
+				m_iKeynr = (SqlInt32)myCommand.Parameters["@ikeynr"].Value;
+				m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
 				// A nonzero code is turned into an exception, so the method never returns false;
 				// callers see failure only as an exception wrapped by the catch below.
 				if (m_iErrorCode != 0)
@@ -161,7 +161,7 @@ namespace edoka_dms
 
 				// The code is read only after the procedure has finished, since output values are
 				// not available earlier.
-				m_iErrorCode = (int)myCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_key_tabelle_Update' reported the ErrorCode: " + m_iErrorCode));
@@ -218,7 +218,7 @@ namespace edoka_dms
 
 				m_iRowsAffected = myCommand.ExecuteNonQuery();
 
-				m_iErrorCode = (int)myCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_key_tabelle_Delete' reported the ErrorCode: " + m_iErrorCode));
@@ -284,7 +284,7 @@ namespace edoka_dms
 
 				// Output parameters are filled only after the reader from Fill is closed, which
 				// Fill does before returning.
-				m_iErrorCode = (int)selectCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)selectCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_key_tabelle_SelectOne' reported the ErrorCode: " + m_iErrorCode));
@@ -367,7 +367,7 @@ namespace edoka_dms
 
 				// Same error-code rule as SelectOne; the rows are already filled into dt but are
 				// not returned when the code is nonzero.
-				m_iErrorCode = (int)selectCommand.Parameters["@iErrorCode"].Value;
+				m_iErrorCode = (SqlInt32)selectCommand.Parameters["@iErrorCode"].Value;
 				if (m_iErrorCode != 0)
 				{
 					throw (new Exception("Stored Procedure 'pr_key_tabelle_SelectAll' reported the ErrorCode: " + m_iErrorCode));

@@ -168,10 +168,9 @@ public class clsMitarbeiter:clsDBInteractionBase
 				cmd.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
 					
 			m_iRowsAffected		= cmd.ExecuteNonQuery();
-			// The output value is only readable after the call has run; if the procedure leaves it
-			// unset, the value is DBNull and this cast throws, which the catch below wraps like
-			// any other failure.
-			m_iErrorCode		= (System.Int32) cmd.Parameters["@iErrorCode"].Value;
+			// The output value is only readable after the call has run; it comes back as SqlInt32,
+			// the type of the value the parameter was given.
+			m_iErrorCode		= (SqlInt32) cmd.Parameters["@iErrorCode"].Value;
       			
 			// A nonzero code raises an exception even though the statement completed, so callers
 			// see true only when the code is 0.
@@ -295,7 +294,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 				cmd.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
 					
 			m_iRowsAffected		= cmd.ExecuteNonQuery();
-			m_iErrorCode		= (System.Int32) cmd.Parameters["@iErrorCode"].Value;
+			m_iErrorCode		= (SqlInt32) cmd.Parameters["@iErrorCode"].Value;
       			
 			if(m_iErrorCode != 0)
 				throw new Exception("Stored Procedure 'pr_mitarbeiter_Update' reported the ErrorCode: " + m_iErrorCode.ToString());
@@ -354,7 +353,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 			// m_iRowsAffected holds the count from ExecuteNonQuery; a delete whose key matches no
 			// row can still report error code 0.
 			m_iRowsAffected		= cmd.ExecuteNonQuery();
-			m_iErrorCode		= (System.Int32) cmd.Parameters["@iErrorCode"].Value;
+			m_iErrorCode		= (SqlInt32) cmd.Parameters["@iErrorCode"].Value;
       			
 			if(m_iErrorCode != 0)
 				throw new Exception("Stored Procedure 'pr_mitarbeiter_Delete' reported the ErrorCode: " + m_iErrorCode.ToString());
@@ -414,7 +413,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 			sda.Fill(dtbl1);
 			// For a SqlDataAdapter the output parameter is read after Fill has consumed the whole
 			// result set; only then has the procedure's output value arrived.
-			m_iErrorCode		= (System.Int32) cmd.Parameters["@iErrorCode"].Value;
+			m_iErrorCode		= (SqlInt32) cmd.Parameters["@iErrorCode"].Value;
 			
 			if(m_iErrorCode != 0)
 				throw new Exception("Stored Procedure 'pr_mitarbeiter_SelectOne' reported the ErrorCode: " + m_iErrorCode.ToString());
@@ -519,7 +518,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 			// Fill opens nothing itself when the connection is already open, so the connection
 			// state stays under the rules above.
 			sda.Fill(dtbl1);
-			m_iErrorCode		= (System.Int32) cmd.Parameters["@iErrorCode"].Value;
+			m_iErrorCode		= (SqlInt32) cmd.Parameters["@iErrorCode"].Value;
 			
 			if(m_iErrorCode != 0)
 				throw new Exception("Stored Procedure 'pr_mitarbeiter_SelectAll' reported the ErrorCode: " + m_iErrorCode.ToString());
