@@ -7,8 +7,15 @@ using Xunit;
 
 namespace Backend.Tests
 {
-	public class KeyTests
+	public class KeyTests : IClassFixture<StandIn>
 	{
+		private readonly StandIn standIn;
+
+		public KeyTests(StandIn standIn)
+		{
+			this.standIn = standIn;
+		}
+
 		[Fact]
 		public void generate_key_pads_the_key_and_appends_the_modulo10_digit()
 		{
@@ -21,6 +28,30 @@ namespace Backend.Tests
 			// By hand for 008202600000123, carry = table[(carry + digit) % 10] with table
 			// 0,9,4,6,8,2,7,1,3,5: 0 0 3 2 4 7 6 7 1 9 5 2 6 3 7, so the digit is (10 - 7) % 10 = 3.
 			Assert.Equal(3, DivFnkt.modulo10("008202600000123"));
+		}
+
+		[Fact]
+		public void get_dbkey_draws_consecutive_document_ids()
+		{
+			DB db = standIn.NewDB();
+
+			string first = db.get_dbkey("Dokument");
+			string second = db.get_dbkey("Dokument");
+
+			Assert.Equal(22, first.Length);
+			Assert.Equal(DivFnkt.modulo10(first.Substring(6, 15)).ToString(), first.Substring(21));
+			Assert.Equal(int.Parse(first.Substring(13, 8)) + 1, int.Parse(second.Substring(13, 8)));
+			Assert.Equal(db.generate_key(int.Parse(second.Substring(13, 8)).ToString()), second);
+		}
+
+		[Fact]
+		public void get_dbkey_gives_other_tables_the_plain_number()
+		{
+			DB db = standIn.NewDB();
+			db.Exec_SQL("insert into key_tabelle (beschreibung, key_wert) values ('Notiz', 41)");
+
+			Assert.Equal("42", db.get_dbkey("Notiz"));
+			Assert.Equal(42, standIn.Scalar("select key_wert from key_tabelle where beschreibung = 'Notiz'"));
 		}
 	}
 }
