@@ -2260,11 +2260,11 @@ namespace Database
 				for (i = 0; i <= table.Rows.Count - 1; i++)
 				{
 					table.Rows[i]["Dokumentid"] = generate_key(dokumentid);
-					dokumentid = dokumentid + "1";
+					dokumentid = (Convert.ToInt32(dokumentid) + 1).ToString();
 					if (command.Parameters["@bedr"].Value.ToString() == "1")
 					{
 						table.Rows[i]["dokumentidbdr"] = generate_key(dokumentid);
-						dokumentid = dokumentid + "1";
+						dokumentid = (Convert.ToInt32(dokumentid) + 1).ToString();
 					}
 				}
 
