@@ -5,24 +5,13 @@ using Xunit;
 
 namespace Backend.Tests
 {
-	public class SerienbriefJobsTests : IClassFixture<StandIn>, IDisposable
+	public class SerienbriefJobsTests : TempFolderTest, IClassFixture<StandIn>
 	{
 		private readonly StandIn standIn;
-		/// <summary>This test's folder for the files the jobs write, with the trailing separator DB expects.</summary>
-		private readonly string temp = Path.Combine(Path.GetTempPath(), "sbtest_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
 		public SerienbriefJobsTests(StandIn standIn)
 		{
 			this.standIn = standIn;
-			Directory.CreateDirectory(temp);
-		}
-
-		public void Dispose() => Directory.Delete(temp, true);
-
-		private string WriteFile(string name, byte[] content)
-		{
-			File.WriteAllBytes(temp + name, content);
-			return temp + name;
 		}
 
 		/// <summary>A letter as a caller fills it, with one recipient per (partner number, status).</summary>
