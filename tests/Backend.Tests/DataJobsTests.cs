@@ -75,6 +75,7 @@ namespace Backend.Tests
 			SqlCommand command = db.CreateInsertCommand(row);
 			object newKey = db.InsertDataRow(row, standIn.ConnectionString);
 
+			Assert.Equal("notiznr, dokumentid, betreff", db.BuildAllFieldsSQL(notes));
 			Assert.Equal(2, command.Parameters.Count);
 			Assert.IsType<int>(newKey);
 			Assert.Equal("Rückruf", standIn.Scalar("select betreff from notizen where notiznr = " + newKey));
