@@ -1265,10 +1265,10 @@ namespace Database
 					{
 						DataRow drnew;
 						drnew = bMADataSet.Tables[0].NewRow();
-						drnew[0] = "";
+						drnew[0] = office_vorlage_nr;
 						drnew[1] = fileByteArray;
 						bMADataSet.Tables[0].Rows.Add(drnew);
-						bMADataAdapter.Update(bMADataSet, "docs");
+						bMADataAdapter.Update(bMADataSet, "vorlage");
 					}
 					else
 					{

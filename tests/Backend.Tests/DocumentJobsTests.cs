@@ -88,7 +88,7 @@ namespace Backend.Tests
 		private static string[] Ids(DataTable t) => t.Rows.Cast<DataRow>().Select(r => r["dokumentid"].ToString()).OrderBy(x => x).ToArray();
 
 		[Fact]
-		public void save_vorlage_to_db_replaces_a_template_file_that_the_template_readers_return()
+		public void save_vorlage_to_db_replaces_a_template_or_stores_one_under_a_new_number_that_the_template_readers_return()
 		{
 			DB db = standIn.NewDB();
 			Type(db, 11);
@@ -102,6 +102,9 @@ namespace Backend.Tests
 			Assert.Equal(temp + "out\\D11", file);
 			Assert.Equal(neu, File.ReadAllBytes(file));
 			Assert.Equal("brief.dotx", standIn.Scalar("select dateiname from office_vorlage_datei where office_vorlage_dateinr = 11"));
+
+			Assert.True(db.save_vorlage_to_db(WriteFile("neu.dotx", neu), "19"));
+			Assert.Equal(Convert.ToBase64String(neu), db.Get_Office_Vorlage_asBase64("19"));
 		}
 
 		[Fact]
