@@ -17,9 +17,12 @@ namespace edoka_dms
             cmdCommand.CommandType = System.Data.CommandType.StoredProcedure;
 
             cmdCommand.Connection = this.m_scoMainConnection;
-            // The connection string is overwritten on every call; setting it only succeeds while
-            // the connection is closed, otherwise the error surfaces as the wrapped exception.
-            cmdCommand.Connection.ConnectionString = connectionstring;
+            // Only the locally created connection takes the connection string; a provider's
+            // connection keeps its own.
+            if (m_bMainConnectionIsCreatedLocal)
+            {
+                cmdCommand.Connection.ConnectionString = connectionstring;
+            }
 
             try
             {
@@ -52,21 +55,23 @@ namespace edoka_dms
                     cmdCommand.Transaction = this.m_cpMainConnectionProvider.stCurrentTransaction;
                 }
 
-                try
+                // The locally opened connection, or one the provider already holds open, stays as
+                // it is; a failing open surfaces as the wrapped exception.
+                if (cmdCommand.Connection.State != System.Data.ConnectionState.Open)
                 {
-                    // Opening an already open connection throws; the empty catch lets the locally
-                    // opened connection, or one the provider already holds open, pass through.
                     cmdCommand.Connection.Open();
                 }
-                catch (Exception) { }
 
                 cmdCommand.ExecuteNonQuery();
                 // Parameters[1] is @dbkey by position, so the order of the Add calls must not
                 // change; a null output value here throws and is rewrapped below.
                 dbkey = cmdCommand.Parameters[1].Value.ToString();  
-                // This closes the shared connection even when it belongs to the connection
-                // provider and a transaction is pending.
-                cmdCommand.Connection.Close();
+                // Only the locally created connection is closed; the provider's shared connection
+                // and its pending transaction stay open.
+                if (m_bMainConnectionIsCreatedLocal)
+                {
+                    cmdCommand.Connection.Close();
+                }
 
                 return dbkey;
             }

@@ -1,4 +1,6 @@
+using System.Data;
 using Database;
+using edoka_dms;
 using Helper;
 using Xunit;
 
@@ -42,6 +44,20 @@ namespace Backend.Tests
 			Assert.Equal(DivFnkt.modulo10(first.Substring(6, 15)).ToString(), first.Substring(21));
 			Assert.Equal(int.Parse(first.Substring(13, 8)) + 1, int.Parse(second.Substring(13, 8)));
 			Assert.Equal(db.generate_key(int.Parse(second.Substring(13, 8)).ToString()), second);
+		}
+
+		[Fact]
+		public void get_dbkey_draws_through_an_open_provider_and_leaves_its_connection_open()
+		{
+			clsConnectionProvider cp = standIn.OpenProvider();
+			clsMyKey_Tabelle keys = new clsMyKey_Tabelle();
+			keys.cpMainConnectionProvider = cp;
+
+			string first = keys.get_dbkey("Dokument");
+
+			Assert.Equal(ConnectionState.Open, cp.scoDBConnection.State);
+			Assert.Equal((int.Parse(first) + 1).ToString(), keys.get_dbkey("Dokument"));
+			cp.CloseConnection(true);
 		}
 
 		[Fact]
