@@ -66,6 +66,7 @@ namespace Database
 
 			
 
+			SqlConnection db = new SqlConnection();
             try
 			{
 				Logging.Logging.Debug("", "EDOKA_DB:Get_Tabledata Start:" + Tablename,"");
@@ -73,7 +74,6 @@ namespace Database
 				{
 					sp_params = SP_Parameters.Copy();
 				}
-				SqlConnection db = new SqlConnection();
 				DataSet ds = new DataSet();
 				ds.Tables.Clear();
 				dsdaten.Tables.Clear();
@@ -132,6 +132,7 @@ namespace Database
 
 			catch (Exception ex)
 			{
+				db.Close();
 				Logging.Logging.Error(ex.Message, "EDOKA_DB:Get_Tabledata:" + Tablename, "");
 				return null;
 			}
@@ -152,10 +153,14 @@ namespace Database
 
 
 			command.Connection.Open();
-
-			command.ExecuteNonQuery();
-
-			command.Connection.Close();
+			try
+			{
+				command.ExecuteNonQuery();
+			}
+			finally
+			{
+				command.Connection.Close();
+			}
 
 
 		}
@@ -195,6 +200,7 @@ namespace Database
 
 			da.SelectCommand = command;
 			da.Fill(daten, "Daten");
+			db.Close();
 			qb = new SqlCommandBuilder(da);
 
 		}
@@ -771,9 +777,9 @@ namespace Database
 				}
 
 
-				if ((approval1 != approval2))
+				if ((approval1 == 1 && approval2 == 1))
 				{
-					approved = 0;
+					approved = 1;
 
 				}
 
@@ -975,8 +981,9 @@ namespace Database
 				return table;
 
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Logging.Logging.Error(ex.Message, "EDOKA_DB:Get_Partnerstruktur", "");
 				return null;
 			}
 			finally
@@ -1970,7 +1977,7 @@ namespace Database
 				}
 				catch (Exception)
 				{
-					return filename;
+					return "";
 				}
 				finally
 				{
@@ -2516,27 +2523,29 @@ namespace Database
 				// Cold Index
 				this.Get_Tabledata("Select * from dokumentcoldindexwert where dokumentid='" + Sql_Quote(dokumentid) + "'", false, true);
                 this.Get_Tabledata_for_Update("Select * from dokumentcoldindexwert where dokumentid='" + Sql_Quote(newdok) + "'", false, true);
+				this.daten.AcceptChanges();
 				foreach (DataRow rows in this.dsdaten.Tables[0].Rows)
 				{
+					rows.SetAdded();
 					rows["dokumentid"] = newdok;
 					this.daten.Tables[0].ImportRow(rows);
 
 				}
 
-				this.daten.AcceptChanges();
 				this.Update_Data();
 
 				// Info_Wert
 				this.Get_Tabledata("Select * from dokumentinfo_wert where dokumentid='" + Sql_Quote(dokumentid) + "'", false, true);
 				this.Get_Tabledata_for_Update("Select * from dokumentinfo_wert where dokumentid='" + Sql_Quote(newdok) + "'", false, true);
+				this.daten.AcceptChanges();
 				foreach (DataRow rows in this.dsdaten.Tables[0].Rows)
 				{
+					rows.SetAdded();
 					rows["dokumentid"] = newdok;
 					this.daten.Tables[0].ImportRow(rows);
 
 				}
 
-				this.daten.AcceptChanges();
 				this.Update_Data();
 
 				// Docs updaten

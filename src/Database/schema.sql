@@ -193,7 +193,7 @@ create table dokumentcoldindexwert (
     indextyp int not null,
     coldfeldnr int not null,
     wert varchar(255),
-    primary key (dokumentid, indextyp, coldfeldnr)
+    primary key (dokumentid, indextyp, coldfeldnr) with (ignore_dup_key = on)
 );
 
 create table status_bezeichnung (

@@ -88,6 +88,7 @@ public static class SqlTranslator
         s = Regex.Replace(s, @"\bright\s*\(", "tsql_right(", I);           // RIGHT is a keyword in SQLite
         s = Regex.Replace(s, @"\(\s*max\s*\)", "(2147483647)", I);         // varchar(max) keeps "longer than 4000"
         s = Regex.Replace(s, @"\b(NON)?CLUSTERED\b", "", I);
+        s = Regex.Replace(s, @"\bwith\s*\(\s*ignore_dup_key\s*=\s*on\s*\)", "on conflict ignore", I);   // a duplicate key row is left out
         s = Regex.Replace(s, @"\)\s*ON\s*\[?\s*(DEFAULT|PRIMARY)\s*\]?\s*$", ")", I);
         s = Identity(s);
         s = Regex.Replace(s, @"^\s*insert\s+(?!into\b)", "insert into ", I);

@@ -246,10 +246,13 @@ namespace Backend.Tests
 		{
 			DB db = standIn.NewDB();
 			Doc(db, "D31", 31, 501, "toapprove = 1, approved = 1, approval1 = 0, approval2 = 1");
+			Doc(db, "D32", 31, 501, "toapprove = 1, unterschriftrechts = 7");
 
 			db.set_approvalstate("D31");
+			db.set_approvalstate("D32");
 
 			Assert.Equal("0,0,1,0,1,0,0", Approval("D31"));
+			Assert.Equal("0,0,1,1,1,1,0", Approval("D32"));
 		}
 
 		[Fact]
@@ -371,6 +374,7 @@ namespace Backend.Tests
 			Doc(db, "D81", 81, 501, "unterschriftlinks = 8");
 			Exec("insert into doks (dokumentid, dokument, doktype) values ('D81', @b, 'W')", Content);
 			db.Exec_SQL("insert into dokumentinfo_wert (dokumentid, vorlagenfeldnr, wert) values ('D81', 901, 'Hypothek')");
+			db.COLD_Index_Sichern(1, "D81");
 			db.Exec_SQL("insert into dokumentcoldindexwert (dokumentid, indextyp, coldfeldnr, wert) values ('D81', 1, 5, 'CH-123')");
 
 			string copy = db.copydoc("D81", 8);
@@ -383,10 +387,10 @@ namespace Backend.Tests
 			Assert.Equal((Convert.ToBase64String(Content), "W"), (standIn.Scalar($"select dbo.BinaryToBase64(dokument) from doks where dokumentid = '{copy}'"),
 				standIn.Scalar($"select doktype from doks where dokumentid = '{copy}'")));
 			Assert.Equal("0,1,1,1,1,0,0", Approval(copy));
-			// The copied index and info rows are accepted before Update_Data, so only the procedure's index rows exist.
-			Assert.Equal(new[] { "1,501", "2,81", "3,2024-03-01" },
+			Assert.Equal(new[] { "1,501", "2,81", "3,2024-03-01", "5,CH-123" },
 				Rows($"select coldfeldnr, wert from dokumentcoldindexwert where dokumentid = '{copy}' order by coldfeldnr").Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
-			Assert.Equal(0, standIn.Scalar($"select count(*) from dokumentinfo_wert where dokumentid = '{copy}'"));
+			Assert.Equal("901,Hypothek", string.Join(",", Row($"select vorlagenfeldnr, wert from dokumentinfo_wert where dokumentid = '{copy}'").ItemArray));
+			Assert.Equal(4, standIn.Scalar("select count(*) from dokumentcoldindexwert where dokumentid = 'D81'"));
 		}
 
 		[Fact]

@@ -96,7 +96,7 @@ namespace Backend.Tests
 		{
 			DB db = standIn.NewDB();
 
-			db.save_sb_vorlage_to_db(WriteFile("a.docx", new byte[] { 1, 2, 3 }), "docx", 901);
+			string saved = db.save_sb_vorlage_to_db(WriteFile("a.docx", new byte[] { 1, 2, 3 }), "docx", 901);
 			string first = db.get_sb_vorlage(901, temp);
 			byte[] firstContent = File.ReadAllBytes(first);
 			db.save_sb_vorlage_to_db(WriteFile("b.docx", new byte[] { 4, 5 }), "docx", 901);
@@ -106,6 +106,9 @@ namespace Backend.Tests
 			Assert.Equal(new byte[] { 1, 2, 3 }, firstContent);
 			Assert.Equal(temp + "901.docx", second);
 			Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(second));
+			Assert.Equal(temp + "a.docx", saved);
+			// No server listens on port 1: the failed save answers "" like every other failure.
+			Assert.Equal("", new DB("Data Source=127.0.0.1,1;User ID=sa;Password=x;Encrypt=false;Connect Timeout=1").save_sb_vorlage_to_db(temp + "a.docx", "docx", 902));
 		}
 
 		[Fact]
