@@ -118,7 +118,6 @@ public static partial class Procedures
             insert into vorlagenfeld (dokumenttypnr, vorlagenfeldregelnr, bezeichnung, cold_indexfeld, mandantnr, aktiv, erstellt_am, mutierer)
             select $t, vorlagenfeldregelnr, bezeichnung, ifnull(cold_indexfeld, 0), $m, 1, getdate(), $ma from vorlagenfeldregel where vorlagenfeldregelnr = $r
             """, ("t", call.Int("dokumenttypnr")), ("r", call.Int("vorlagenfeldregelnr")), ("m", call.Int("mandantnr")), ("ma", call.Int("mitarbeiternr")));
-        call.Out("iErrorCode", 0);
     }
 
     /// <summary>sp_trefferliste_getdata_new_relaunch(...): @partnerlist = 1: the partners (all when @inrpar00 = 0, else
@@ -138,6 +137,5 @@ public static partial class Procedures
                 """, ("p", call.Int("doklistpartnernr")), ("alle", call.Int("alledokumente")), ("art", call.Int("doklistdokumentartnr")),
                 ("id", call.Str("searchdocid")?.Trim() ?? ""));
         call.Out("ihasmessage", 0);
-        call.Out("iErrorCode", 0);
     }
 }

@@ -170,7 +170,6 @@ public static partial class Procedures
                 call.Result($"select * from {table}");
                 break;
         }
-        call.Out("iErrorCode", 0);
         return true;
     }
 
@@ -181,6 +180,5 @@ public static partial class Procedures
         call.Exec("update key_tabelle set key_wert = key_wert + 1 where beschreibung = $t", ("t", table));
         object key = call.Scalar("select key_wert from key_tabelle where beschreibung = $t", ("t", table));
         call.Out("dbkey", key == null ? null : Convert.ToInt32(key));
-        call.Out("iErrorCode", 0);
     }
 }
