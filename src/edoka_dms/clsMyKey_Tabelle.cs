@@ -26,20 +26,20 @@ namespace edoka_dms
 
             try
             {
-                SqlParameter prmTablename = cmdCommand.Parameters.Add(new SqlParameter("@Tablename",
+                cmdCommand.Parameters.Add(new SqlParameter("@Tablename",
                     System.Data.SqlDbType.VarChar, 255, System.Data.ParameterDirection.Input, true,
-                    (System.Byte)(0), (System.Byte)(0), "", System.Data.DataRowVersion.Proposed,
-                    (System.Object)(Tablename)));
+                    0, 0, "", System.Data.DataRowVersion.Proposed,
+                    Tablename));
 
-                SqlParameter prmdbkey = cmdCommand.Parameters.Add(new SqlParameter("@dbkey",
+                cmdCommand.Parameters.Add(new SqlParameter("@dbkey",
                     System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Output, true,
-                    (System.Byte)(10), (System.Byte)(0), "",
-                    System.Data.DataRowVersion.Proposed, (System.Object)(dbkey)));
+                    10, 0, "",
+                    System.Data.DataRowVersion.Proposed, dbkey));
 
-                SqlParameter prmErrorCode = cmdCommand.Parameters.Add(new SqlParameter("@iErrorCode",
+                cmdCommand.Parameters.Add(new SqlParameter("@iErrorCode",
                     System.Data.SqlDbType.Int, 4, System.Data.ParameterDirection.Output, true,
-                    (System.Byte)(10), (System.Byte)(0), "", System.Data.DataRowVersion.Proposed,
-                    (System.Object)(this.m_iErrorCode)));
+                    10, 0, "", System.Data.DataRowVersion.Proposed,
+                    this.m_iErrorCode));
 
                 // A locally created connection never takes the provider's pending transaction, so
                 // the key is read outside it.
