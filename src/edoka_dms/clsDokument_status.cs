@@ -54,7 +54,7 @@ namespace edoka_dms
 
                 // The row count is stored but never checked, so a procedure that affects no row
                 // still returns true unless it sets a nonzero error code.
-                m_iRowsAffected = (SqlInt32)myCommand.ExecuteNonQuery();
+                m_iRowsAffected = myCommand.ExecuteNonQuery();
 
                 // Output parameters can be read only after ExecuteNonQuery has returned. They come
                 // back as SqlInt32, the type of the values the parameters were given.
@@ -120,7 +120,7 @@ namespace edoka_dms
                 else
                     if (m_cpMainConnectionProvider.bIsTransactionPending == true) myCommand.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
 
-                m_iRowsAffected = (SqlInt32)myCommand.ExecuteNonQuery();
+                m_iRowsAffected = myCommand.ExecuteNonQuery();
 
                 // An Update that matches no row is not detected here unless the procedure itself
                 // returns a nonzero error code.
@@ -162,7 +162,7 @@ namespace edoka_dms
                 else
                     if (m_cpMainConnectionProvider.bIsTransactionPending == true) myCommand.Transaction = m_cpMainConnectionProvider.stCurrentTransaction;
 
-                m_iRowsAffected = (SqlInt32)myCommand.ExecuteNonQuery();
+                m_iRowsAffected = myCommand.ExecuteNonQuery();
 
                 m_iErrorCode = (SqlInt32)myCommand.Parameters["@iErrorCode"].Value;
                 if (m_iErrorCode != 0) throw new Exception("Stored Procedure 'pr_dokument_status_Delete' reported the ErrorCode: " + m_iErrorCode);
@@ -217,21 +217,21 @@ namespace edoka_dms
                     // The key column is cast without a DBNull check, so the procedure must never
                     // return NULL for dokument_statusnr. Only the first row is copied into the
                     // fields.
-                    m_iDokument_statusnr = (SqlInt32)(int)dt_RetVal.Rows[0]["dokument_statusnr"];
+                    m_iDokument_statusnr = (int)dt_RetVal.Rows[0]["dokument_statusnr"];
                     // Each nullable column is mapped from DBNull to the matching SqlXxx.Null. A
                     // direct cast from DBNull would throw InvalidCastException.
-                    m_sDokumenitid = dt_RetVal.Rows[0]["dokumenitid"] != System.DBNull.Value ? (SqlString)(string)dt_RetVal.Rows[0]["dokumenitid"] : SqlString.Null;
-                    m_iStatus_bezeichnungnr = dt_RetVal.Rows[0]["status_bezeichnungnr"] != System.DBNull.Value ? (SqlInt32)(int)dt_RetVal.Rows[0]["status_bezeichnungnr"] : SqlInt32.Null;
-                    m_sBezeichnung = dt_RetVal.Rows[0]["bezeichnung"] != System.DBNull.Value ? (SqlString)(string)dt_RetVal.Rows[0]["bezeichnung"] : SqlString.Null;
-                    m_sReihenfolge = dt_RetVal.Rows[0]["reihenfolge"] != System.DBNull.Value ? (SqlString)(string)dt_RetVal.Rows[0]["reihenfolge"] : SqlString.Null;
-                    m_bFolgestatus_durch_anderen_verantwortlichen = dt_RetVal.Rows[0]["folgestatus_durch_anderen_verantwortlichen"] != System.DBNull.Value ? (SqlBoolean)(bool)dt_RetVal.Rows[0]["folgestatus_durch_anderen_verantwortlichen"] : SqlBoolean.Null;
-                    m_bDokument_bearbeitung_moeglich = dt_RetVal.Rows[0]["dokument_bearbeitung_moeglich"] != System.DBNull.Value ? (SqlBoolean)(bool)dt_RetVal.Rows[0]["dokument_bearbeitung_moeglich"] : SqlBoolean.Null;
-                    m_iErledigung_ab = dt_RetVal.Rows[0]["erledigung_ab"] != System.DBNull.Value ? (SqlInt32)(int)dt_RetVal.Rows[0]["erledigung_ab"] : SqlInt32.Null;
-                    m_bDokument_ausgangsarchivierung = dt_RetVal.Rows[0]["dokument_ausgangsarchivierung"] != System.DBNull.Value ? (SqlBoolean)(bool)dt_RetVal.Rows[0]["dokument_ausgangsarchivierung"] : SqlBoolean.Null;
-                    m_bDokument_bearbeitung_abgeschlossen = dt_RetVal.Rows[0]["dokument_bearbeitung_abgeschlossen"] != System.DBNull.Value ? (SqlBoolean)(bool)dt_RetVal.Rows[0]["dokument_bearbeitung_abgeschlossen"] : SqlBoolean.Null;
-                    m_bAktiv = dt_RetVal.Rows[0]["aktiv"] != System.DBNull.Value ? (SqlBoolean)(bool)dt_RetVal.Rows[0]["aktiv"] : SqlBoolean.Null;
-                    m_daErstellt_am = dt_RetVal.Rows[0]["erstellt_am"] != System.DBNull.Value ? (SqlDateTime)(DateTime)dt_RetVal.Rows[0]["erstellt_am"] : SqlDateTime.Null;
-                    m_iMutierer = dt_RetVal.Rows[0]["mutierer"] != System.DBNull.Value ? (SqlInt32)(int)dt_RetVal.Rows[0]["mutierer"] : SqlInt32.Null;
+                    m_sDokumenitid = dt_RetVal.Rows[0]["dokumenitid"] != System.DBNull.Value ? (string)dt_RetVal.Rows[0]["dokumenitid"] : SqlString.Null;
+                    m_iStatus_bezeichnungnr = dt_RetVal.Rows[0]["status_bezeichnungnr"] != System.DBNull.Value ? (int)dt_RetVal.Rows[0]["status_bezeichnungnr"] : SqlInt32.Null;
+                    m_sBezeichnung = dt_RetVal.Rows[0]["bezeichnung"] != System.DBNull.Value ? (string)dt_RetVal.Rows[0]["bezeichnung"] : SqlString.Null;
+                    m_sReihenfolge = dt_RetVal.Rows[0]["reihenfolge"] != System.DBNull.Value ? (string)dt_RetVal.Rows[0]["reihenfolge"] : SqlString.Null;
+                    m_bFolgestatus_durch_anderen_verantwortlichen = dt_RetVal.Rows[0]["folgestatus_durch_anderen_verantwortlichen"] != System.DBNull.Value ? (bool)dt_RetVal.Rows[0]["folgestatus_durch_anderen_verantwortlichen"] : SqlBoolean.Null;
+                    m_bDokument_bearbeitung_moeglich = dt_RetVal.Rows[0]["dokument_bearbeitung_moeglich"] != System.DBNull.Value ? (bool)dt_RetVal.Rows[0]["dokument_bearbeitung_moeglich"] : SqlBoolean.Null;
+                    m_iErledigung_ab = dt_RetVal.Rows[0]["erledigung_ab"] != System.DBNull.Value ? (int)dt_RetVal.Rows[0]["erledigung_ab"] : SqlInt32.Null;
+                    m_bDokument_ausgangsarchivierung = dt_RetVal.Rows[0]["dokument_ausgangsarchivierung"] != System.DBNull.Value ? (bool)dt_RetVal.Rows[0]["dokument_ausgangsarchivierung"] : SqlBoolean.Null;
+                    m_bDokument_bearbeitung_abgeschlossen = dt_RetVal.Rows[0]["dokument_bearbeitung_abgeschlossen"] != System.DBNull.Value ? (bool)dt_RetVal.Rows[0]["dokument_bearbeitung_abgeschlossen"] : SqlBoolean.Null;
+                    m_bAktiv = dt_RetVal.Rows[0]["aktiv"] != System.DBNull.Value ? (bool)dt_RetVal.Rows[0]["aktiv"] : SqlBoolean.Null;
+                    m_daErstellt_am = dt_RetVal.Rows[0]["erstellt_am"] != System.DBNull.Value ? (DateTime)dt_RetVal.Rows[0]["erstellt_am"] : SqlDateTime.Null;
+                    m_iMutierer = dt_RetVal.Rows[0]["mutierer"] != System.DBNull.Value ? (int)dt_RetVal.Rows[0]["mutierer"] : SqlInt32.Null;
                 }
                 // The same table is returned to the caller, who may read any further columns the
                 // procedure delivers.
