@@ -161,7 +161,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 			// connection is expected to be open already and is never opened or closed here.
 			if(m_bMainConnectionIsCreatedLocal == true)
 				m_scoMainConnection.Open();
-				// If the connection is provided (e.g. it comes from the clsDBCursor)
+				// If the connection is provided (e.g. it comes from the clsConnectionProvider)
 				// and it has a transaction pending, the command will be executed in the
 				// same transaction.
 			else if(this.m_cpMainConnectionProvider.bIsTransactionPending == true)
@@ -287,7 +287,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 		
 			if(m_bMainConnectionIsCreatedLocal == true)
 				m_scoMainConnection.Open();
-				// If the connection is provided (e.g. it comes from the clsDBCursor)
+				// If the connection is provided (e.g. it comes from the clsConnectionProvider)
 				// and it has a transaction pending, the command will be executed in the
 				// same transaction.
 			else if(this.m_cpMainConnectionProvider.bIsTransactionPending == true)
@@ -344,7 +344,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 		
 			if(m_bMainConnectionIsCreatedLocal == true)
 				m_scoMainConnection.Open();
-				// If the connection is provided (e.g. it comes from the clsDBCursor)
+				// If the connection is provided (e.g. it comes from the clsConnectionProvider)
 				// and it has a transaction pending, the command will be executed in the
 				// same transaction.
 			else if(this.m_cpMainConnectionProvider.bIsTransactionPending == true)
@@ -404,7 +404,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 		
 			if(m_bMainConnectionIsCreatedLocal == true)
 				m_scoMainConnection.Open();
-			// If the connection is provided (e.g. it comes from the clsDBCursor)
+			// If the connection is provided (e.g. it comes from the clsConnectionProvider)
 			// and it has a transaction pending, the command will be executed in the
 			// same transaction.
 			else if(this.m_cpMainConnectionProvider.bIsTransactionPending == true)
@@ -509,7 +509,7 @@ public class clsMitarbeiter:clsDBInteractionBase
 		
 			if(m_bMainConnectionIsCreatedLocal == true)
 				m_scoMainConnection.Open();
-			// If the connection is provided (e.g. it comes from the clsDBCursor)
+			// If the connection is provided (e.g. it comes from the clsConnectionProvider)
 			// and it has a transaction pending, the command will be executed in the
 			// same transaction.
 			else if(this.m_cpMainConnectionProvider.bIsTransactionPending == true)
@@ -551,12 +551,11 @@ public class clsMitarbeiter:clsDBInteractionBase
 	{
 		set 
 		{ 
-			//Declare a SqlInt32 , set it's value and test if it is null
+			//Test if the value is null
 			// because iMitarbeiternr is a not nullable database field.
-			SqlInt32 tmp = value; 
 			// Rejecting NULL here keeps a NULL key from ever reaching the procedures; the field is
 			// still unset until first assigned or loaded.
-			if(tmp.IsNull) throw new ArgumentOutOfRangeException("iMitarbeiternr", "iMitarbeiternr can't be NULL");
+			if(value.IsNull) throw new ArgumentOutOfRangeException("iMitarbeiternr", "iMitarbeiternr can't be NULL");
 
 			m_iMitarbeiternr = value;
 		}
@@ -645,11 +644,10 @@ public class clsMitarbeiter:clsDBInteractionBase
 	{
 		set 
 		{ 
-			//Declare a SqlInt32 , set it's value and test if it is null
+			//Test if the value is null
 			// because iFuermandant is a not nullable database field.
-			SqlInt32 tmp = value; 
 			// Not nullable in the database, so NULL is rejected before any database call.
-			if(tmp.IsNull) throw new ArgumentOutOfRangeException("iFuermandant", "iFuermandant can't be NULL");
+			if(value.IsNull) throw new ArgumentOutOfRangeException("iFuermandant", "iFuermandant can't be NULL");
 
 			m_iFuermandant = value;
 		}
@@ -661,11 +659,10 @@ public class clsMitarbeiter:clsDBInteractionBase
 	{
 		set 
 		{ 
-			//Declare a SqlBoolean , set it's value and test if it is null
+			//Test if the value is null
 			// because bShowtip is a not nullable database field.
-			SqlBoolean tmp = value; 
 			// bShowtip is a not nullable bit; NULL is refused here rather than at the procedure.
-			if(tmp.IsNull) throw new ArgumentOutOfRangeException("bShowtip", "bShowtip can't be NULL");
+			if(value.IsNull) throw new ArgumentOutOfRangeException("bShowtip", "bShowtip can't be NULL");
 
 			m_bShowtip = value;
 		}
@@ -677,11 +674,10 @@ public class clsMitarbeiter:clsDBInteractionBase
 	{
 		set 
 		{ 
-			//Declare a SqlInt32 , set it's value and test if it is null
+			//Test if the value is null
 			// because iPartnernr is a not nullable database field.
-			SqlInt32 tmp = value; 
 			// Not nullable; the same rule as for iFuermandant applies.
-			if(tmp.IsNull) throw new ArgumentOutOfRangeException("iPartnernr", "iPartnernr can't be NULL");
+			if(value.IsNull) throw new ArgumentOutOfRangeException("iPartnernr", "iPartnernr can't be NULL");
 
 			m_iPartnernr = value;
 		}
