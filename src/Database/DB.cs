@@ -810,9 +810,9 @@ namespace Database
 			try
 			{
 
-				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumentid));
+				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentid));
 
-				command.Parameters.Add(new SqlParameter("@indextyp", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, Convert.ToInt32(indextyp)));
+				command.Parameters.Add(new SqlParameter("@indextyp", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, Convert.ToInt32(indextyp)));
 				adapter.Fill(table);
 
 				return table;
@@ -847,9 +847,9 @@ namespace Database
 			try
 			{
 
-				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumentid));
-				command.Parameters.Add(new SqlParameter("@bck", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@blsequenz", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentid));
+				command.Parameters.Add(new SqlParameter("@bck", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@blsequenz", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 				adapter.Fill(table);
 				return table;
 
@@ -884,9 +884,9 @@ namespace Database
 			try
 			{
 
-				command.Parameters.Add(new SqlParameter("@statustext", SqlDbType.VarChar, 255, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, "In Bearbeitung"));
-				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumentid));
-				command.Parameters.Add(new SqlParameter("@currentstatus", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@statustext", SqlDbType.VarChar, 255, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, "In Bearbeitung"));
+				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentid));
+				command.Parameters.Add(new SqlParameter("@currentstatus", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
 				adapter.Fill(table);
 
 				return Convert.ToInt64(command.Parameters[2].Value);
@@ -929,51 +929,51 @@ namespace Database
 					partnernr = 0;
 
 				}
-				command.Parameters.Add(new SqlParameter("@profilnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, profilnr));
-				command.Parameters.Add(new SqlParameter("@inrpar00", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, partnernr));
-				command.Parameters.Add(new SqlParameter("@isprache", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@imandant", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@doklist", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@profilnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, profilnr));
+				command.Parameters.Add(new SqlParameter("@inrpar00", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, partnernr));
+				command.Parameters.Add(new SqlParameter("@isprache", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@imandant", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@doklist", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
-				command.Parameters.Add(new SqlParameter("@partnerlist", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-
-
+				command.Parameters.Add(new SqlParameter("@partnerlist", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
 
 
-				command.Parameters.Add(new SqlParameter("@doklistdokumentartnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@doklistpartnernr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+
+
+				command.Parameters.Add(new SqlParameter("@doklistdokumentartnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@doklistpartnernr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
 				if (partnernr==0)
 				{
-					command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+					command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 				}
 				else
 				{
-					command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
+					command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
 
 				}
 
 				if (partnerlist & partnernr!=0)
 				{
-					command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
+					command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
 				}
 				else
 				{
-					command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+					command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 				}
 
 
-				command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
 
 
-				command.Parameters.Add(new SqlParameter("@ihasmessage", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@ihasmessage", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
-				command.Parameters.Add(new SqlParameter("@firstentry", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@lastentry", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1000000));
-				command.Parameters.Add(new SqlParameter("@pagedirection", SqlDbType.Int, 4, ParameterDirection.InputOutput, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@searchstring", SqlDbType.VarChar, 25, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, ""));
-				command.Parameters.Add(new SqlParameter("@fanummer3", SqlDbType.VarChar, 128, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, ""));
+				command.Parameters.Add(new SqlParameter("@firstentry", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@lastentry", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1000000));
+				command.Parameters.Add(new SqlParameter("@pagedirection", SqlDbType.Int, 4, ParameterDirection.InputOutput, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@searchstring", SqlDbType.VarChar, 25, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, ""));
+				command.Parameters.Add(new SqlParameter("@fanummer3", SqlDbType.VarChar, 128, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, ""));
 
 
 				command.Connection.Open();
@@ -1013,35 +1013,35 @@ namespace Database
 
 			try
 			{
-				command.Parameters.Add(new SqlParameter("@profilnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, profilnr));
-				command.Parameters.Add(new SqlParameter("@inrpar00", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, partnernr));
-				command.Parameters.Add(new SqlParameter("@iforMA", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, ForMa));
-				command.Parameters.Add(new SqlParameter("@isprache", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@imandant", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@doklist", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@partnerlist", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@doklistdokumentartnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumentartnr));
-				command.Parameters.Add(new SqlParameter("@doklistpartnernr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, partnernr));
-				command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-				command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@profilnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, profilnr));
+				command.Parameters.Add(new SqlParameter("@inrpar00", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, partnernr));
+				command.Parameters.Add(new SqlParameter("@iforMA", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, ForMa));
+				command.Parameters.Add(new SqlParameter("@isprache", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@imandant", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@doklist", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@partnerlist", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@doklistdokumentartnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentartnr));
+				command.Parameters.Add(new SqlParameter("@doklistpartnernr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, partnernr));
+				command.Parameters.Add(new SqlParameter("@vollstaendig", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@partnereingegeben", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
 				if (alleDokumente)
 				{
-					command.Parameters.Add(new SqlParameter("@alledokumente", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
+					command.Parameters.Add(new SqlParameter("@alledokumente", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
 
 				}
 				else
 				{
-					command.Parameters.Add(new SqlParameter("@alledokumente", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
+					command.Parameters.Add(new SqlParameter("@alledokumente", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 0));
 
 				}
 
-				command.Parameters.Add(new SqlParameter("@searchdocid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, searchdocid));
+				command.Parameters.Add(new SqlParameter("@searchdocid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, searchdocid));
 
 
-				command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@searchstring", SqlDbType.VarChar, 25, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, ""));
-				command.Parameters.Add(new SqlParameter("@fanummer3", SqlDbType.VarChar, 255, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, ""));
+				command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@searchstring", SqlDbType.VarChar, 25, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, ""));
+				command.Parameters.Add(new SqlParameter("@fanummer3", SqlDbType.VarChar, 255, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, ""));
 
 
 				adapter.Fill(table);
@@ -1325,14 +1325,14 @@ namespace Database
 
 			try
 			{
-				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumentid));
+				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentid));
 
 				//Input_Parameter aus der Tabelle . Parameters in .Net erstellen(Größe, Typ)
 
-				command.Parameters.Add(new SqlParameter("@dokumenttypnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumenttypnr));
+				command.Parameters.Add(new SqlParameter("@dokumenttypnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumenttypnr));
 
 				//Input_Parameter aus der Tabelle . Parameters in .Net erstellen(Größe, Typ)
-				command.Parameters.Add(new SqlParameter("@CreateNew", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, CreateNew));
+				command.Parameters.Add(new SqlParameter("@CreateNew", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, CreateNew));
 				adapter.Fill(table);
 				return table;
 			}
@@ -1573,11 +1573,11 @@ namespace Database
 			command.Connection.Open();
 			command.CommandType = CommandType.StoredProcedure;
 			command.CommandText = "dbo.[sp_vorlagenfeld_insert]";
-			command.Parameters.Add(new SqlParameter("@dokumenttypnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, dokumenttypnr));
-			command.Parameters.Add(new SqlParameter("@vorlagenfeldregelnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, vorlagenfeldregelnr));
-			command.Parameters.Add(new SqlParameter("@mitarbeiternr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, mitarbeiternr));
-			command.Parameters.Add(new SqlParameter("@mandantnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
-			command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, retcode));
+			command.Parameters.Add(new SqlParameter("@dokumenttypnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumenttypnr));
+			command.Parameters.Add(new SqlParameter("@vorlagenfeldregelnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, vorlagenfeldregelnr));
+			command.Parameters.Add(new SqlParameter("@mitarbeiternr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, mitarbeiternr));
+			command.Parameters.Add(new SqlParameter("@mandantnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
+			command.Parameters.Add(new SqlParameter("@iErrorCode", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, retcode));
 
 			try
 			{
@@ -2252,16 +2252,16 @@ namespace Database
 
 			try
 			{
-				command.Parameters.Add(new SqlParameter("@serienbriefnr", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, sb.serienbriefnr));
+				command.Parameters.Add(new SqlParameter("@serienbriefnr", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, sb.serienbriefnr));
 
 				//Input_Parameter aus der Tabelle . Parameters in .Net erstellen(Größe, Typ)
 
-				command.Parameters.Add(new SqlParameter("@ROWCOUNT", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, sb.dsempfaenger.Tables[0].Rows.Count));
+				command.Parameters.Add(new SqlParameter("@ROWCOUNT", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, sb.dsempfaenger.Tables[0].Rows.Count));
 
 
-				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@bedr", SqlDbType.Int, 4, ParameterDirection.Output, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 0));
-				command.Parameters.Add(new SqlParameter("@preview", SqlDbType.Int, 4, ParameterDirection.Input, true, Convert.ToByte(10), Convert.ToByte(0), "", DataRowVersion.Proposed, 1));
+				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@bedr", SqlDbType.Int, 4, ParameterDirection.Output, true, 10, 0, "", DataRowVersion.Proposed, 0));
+				command.Parameters.Add(new SqlParameter("@preview", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, 1));
 				adapter.Fill(table);
 				dokumentid = command.Parameters["@dokumentid"].Value.ToString();
 				for (i = 0; i <= table.Rows.Count - 1; i++)
