@@ -631,7 +631,7 @@ namespace Database
 				// Status setzen
 
 				Status_Erstellen(dokumentid, false);
-				doc.iStatusnr = Convert.ToInt32(get_current_Status(dokumentid).ToString());
+				doc.iStatusnr = Convert.ToInt32(get_current_Status(dokumentid));
 
 				cp.OpenConnection();
 				doc.Update();
@@ -812,7 +812,7 @@ namespace Database
 
 				command.Parameters.Add(new SqlParameter("@dokumentid", SqlDbType.VarChar, 22, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, dokumentid));
 
-				command.Parameters.Add(new SqlParameter("@indextyp", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, Convert.ToInt32(indextyp)));
+				command.Parameters.Add(new SqlParameter("@indextyp", SqlDbType.Int, 4, ParameterDirection.Input, true, 10, 0, "", DataRowVersion.Proposed, indextyp));
 				adapter.Fill(table);
 
 				return table;
@@ -1607,18 +1607,18 @@ namespace Database
 			sbtab.iSerienbriefnr =sb.serienbriefnr;
 			sbtab.SelectOne();
 			sb.bezeichnung = sbtab.sBezeichnung.ToString();
-			sb.serienbriefnr = Convert.ToInt32(sbtab.iSerienbriefnr.Value);
-			sb.verantwortlich = Convert.ToInt32(sbtab.iVerantwortlich.Value);
-			sb.postzustellung = Convert.ToInt32(sbtab.iPostzustellung.Value);
-			sb.dokumentdatum = Convert.ToDateTime(sbtab.daDokumentdatum.Value);
-			sb.zustaendig = Convert.ToInt32(sbtab.iZustaendig.Value);
-			sb.unterschriftlinks = Convert.ToInt32(sbtab.iUnterschriftlinks.Value);
-			sb.unterschriftrechts = Convert.ToInt32(sbtab.iUnterschriftrechts.Value);
-			sb.team = Convert.ToInt32(sbtab.iTeam.Value);
-			sb.archivdatum = Convert.ToDateTime(sbtab.daArchivdatum.Value);
+			sb.serienbriefnr = sbtab.iSerienbriefnr.Value;
+			sb.verantwortlich = sbtab.iVerantwortlich.Value;
+			sb.postzustellung = sbtab.iPostzustellung.Value;
+			sb.dokumentdatum = sbtab.daDokumentdatum.Value;
+			sb.zustaendig = sbtab.iZustaendig.Value;
+			sb.unterschriftlinks = sbtab.iUnterschriftlinks.Value;
+			sb.unterschriftrechts = sbtab.iUnterschriftrechts.Value;
+			sb.team = sbtab.iTeam.Value;
+			sb.archivdatum = sbtab.daArchivdatum.Value;
 			try
 			{
-				sb.termin = Convert.ToDateTime(sbtab.daTermin.Value);
+				sb.termin = sbtab.daTermin.Value;
 			}
 			catch
 			{
@@ -1629,24 +1629,24 @@ namespace Database
 
 
 			sb.bemerkung = sbtab.sBemerkung.ToString();
-			sb.erstellt_am = Convert.ToDateTime(sbtab.daErstellt_am.Value);
-			sb.mutiert_am = Convert.ToDateTime(sbtab.daMutiert_am.Value);
-			sb.mutierer = Convert.ToInt32(sbtab.iMutierer.Value);
-			sb.aktiv = Convert.ToBoolean(sbtab.bAktiv.Value);
-			sb.status = Convert.ToInt32(sbtab.iStatus.Value);
-			sb.dokumenttypnr = Convert.ToInt32(sbtab.iDokumenttypnr.Value);
-			sb.windowwidth = Convert.ToInt32(sbtab.iWindowwidth.Value);
-			sb.windowheight = Convert.ToInt32(sbtab.iWindowheight.Value);
-			sb.treewidth = Convert.ToInt32(sbtab.iTreewidth.Value);
-			sb.inBearbeitung = Convert.ToInt32(sbtab.iInBearbeitung.Value);
-			sb.fehlerhaft = Convert.ToInt32(sbtab.iFehlerhaft.Value);
-			sb.erstellt = Convert.ToInt32(sbtab.iErstellt.Value);
-			sb.gedruckt = Convert.ToInt32(sbtab.iGedruckt.Value);
-			sb.bestaetigt = Convert.ToInt32(sbtab.iBestaetigt.Value);
-			sb.ausgeloest = Convert.ToInt32(sbtab.iAusgeloest.Value);
+			sb.erstellt_am = sbtab.daErstellt_am.Value;
+			sb.mutiert_am = sbtab.daMutiert_am.Value;
+			sb.mutierer = sbtab.iMutierer.Value;
+			sb.aktiv = sbtab.bAktiv.Value;
+			sb.status = sbtab.iStatus.Value;
+			sb.dokumenttypnr = sbtab.iDokumenttypnr.Value;
+			sb.windowwidth = sbtab.iWindowwidth.Value;
+			sb.windowheight = sbtab.iWindowheight.Value;
+			sb.treewidth = sbtab.iTreewidth.Value;
+			sb.inBearbeitung = sbtab.iInBearbeitung.Value;
+			sb.fehlerhaft = sbtab.iFehlerhaft.Value;
+			sb.erstellt = sbtab.iErstellt.Value;
+			sb.gedruckt = sbtab.iGedruckt.Value;
+			sb.bestaetigt = sbtab.iBestaetigt.Value;
+			sb.ausgeloest = sbtab.iAusgeloest.Value;
 			try
 			{
-				sb.vertrag = Convert.ToInt32(sbtab.iBldossier.Value);
+				sb.vertrag = sbtab.iBldossier.Value;
 
 			}
 			catch
@@ -2226,7 +2226,7 @@ namespace Database
 					DataRow dr = daten.Tables[0].NewRow();
 					foreach (DataColumn col in dv.Columns)
 					{
-						dr[col.ColumnName.ToString()] = rows[col.ColumnName.ToString()];
+						dr[col.ColumnName] = rows[col.ColumnName];
 					}
 
 			}
@@ -2513,7 +2513,7 @@ namespace Database
 				// Status setzen
 
 				this.Status_Erstellen(newdok, false);
-				doc.iStatusnr = Convert.ToInt32(this.get_current_Status(newdok).ToString());
+				doc.iStatusnr = Convert.ToInt32(this.get_current_Status(newdok));
 
 				
 
