@@ -74,8 +74,6 @@ namespace Database
 				{
 					sp_params = SP_Parameters.Copy();
 				}
-				DataSet ds = new DataSet();
-				ds.Tables.Clear();
 				dsdaten.Tables.Clear();
 
 				db.ConnectionString = connectionstring;
@@ -172,8 +170,6 @@ namespace Database
 
 			SqlConnection db = new SqlConnection();
 
-			DataSet ds = new DataSet();
-			ds.Tables.Clear();
 
 			db.ConnectionString = connectionstring;
 
@@ -1103,9 +1099,7 @@ namespace Database
 			{
 
 				string dokid;
-				string path;
 				dokid = sDokumentID;
-				path = sDokumentName;
 
 				SqlConnection MyConnection = new SqlConnection();
 				string sql;
@@ -1134,7 +1128,7 @@ namespace Database
 				if (base64document=="")
 				{
 					// Open a FileStream and read it into a byteArray
-					FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
+					FileStream fileStream = new FileStream(sDokumentName, FileMode.Open, FileAccess.Read);
 					fileByteArray = new byte[fileStream.Length];
 					fileStream.Read(fileByteArray, 0, System.Convert.ToInt32(fileStream.Length));
 					fileStream.Close();
@@ -1559,11 +1553,6 @@ namespace Database
 
 			SqlCommand command = new SqlCommand();
 			command.Connection = MyConnection;
-			command.CommandText = "dbo.[sp_trefferliste_getdata_new_relaunch]";
-			command.CommandType = CommandType.StoredProcedure;
-
-			DataTable table = new DataTable();
-			SqlDataAdapter adapter = new SqlDataAdapter(command);
 
 			command.Connection.ConnectionString = connectionstring;
 
@@ -1753,7 +1742,7 @@ namespace Database
 
 			string sql;
 			string target;
-			target = temppath + serienbriefnr + ".xml"; ;
+			target = temppath + serienbriefnr + ".xml";
 
 			sql = "Select dbo.BinaryToBase64(xmldata) from edex_sb_empfaenger where serienbriefnr=" + serienbriefnr;
 			Get_Tabledata(sql, false, true);
@@ -2000,7 +1989,7 @@ namespace Database
 		{
 			string sql;
 			string target;
-			target = temppath + serienbriefnr + ".xml"; ;
+			target = temppath + serienbriefnr + ".xml";
 
 			sql = "Select dbo.BinaryToBase64(vorlage), doctype from edex_sb_vorlage where serienbriefnr=" + serienbriefnr;
 			Get_Tabledata(sql, false, true);
@@ -2023,7 +2012,6 @@ namespace Database
 		{
 			string target;
 			target = "";
-			;
 
 			SqlConnection MyConnection = new SqlConnection(connectionstring);
 			SqlCommand cmd = new SqlCommand("Select vorlage from office_vorlage_datei where dbo.office_vorlage_datei.office_vorlage_dateinr=@nr", MyConnection);
@@ -2161,7 +2149,6 @@ namespace Database
 			}
 
 			sql = sql.Substring(0, sql.Length - 1);
-			sql = sql ?? "";
 			sql = sql + " ,CONSTRAINT [PK_EDKB09_" + sb.serienbriefnr + "] PRIMARY KEY CLUSTERED  ([IntEintragnr] ASC)) ON[DEFAULT]";
 
 			SqlConnection sqlcon = new SqlConnection();
